@@ -71,12 +71,15 @@ namespace SNTPTime
 "137.92.140.80",
 "133.100.9.2",
 "128.118.46.3" };
+            // 配置文件中的 NTPServers（逗号分隔）代替内置的服务器列表。
+            string sNTPServers = System.Configuration.ConfigurationManager.AppSettings["NTPServers"];
+            if (sNTPServers != null) { gNTPIPArray = sNTPServers.Split(','); }
 
             foreach (string s in gNTPIPArray)
             {
                 this.cmbNTPServer.Items.Add(s);
             }
-            this.cmbNTPServer.Text = "120.25.115.20";
+            this.cmbNTPServer.Text = gNTPIPArray[0];
             toolStripStatusLabel1.Text = "欢迎使用电脑校时器软件！该软件的校时时差可以达到毫秒级！";
 
 
@@ -148,6 +151,8 @@ namespace SNTPTime
             }
 
             licenseKey.Close();
+
+            StartUpdate();
         }
 
         private void timerNow_Tick(object sender, EventArgs e)
