@@ -493,6 +493,8 @@ namespace SNTPTime
 
         private void timerAutoRun_Tick(object sender, EventArgs e)
         {
+            // As in btnGetNTP_Click, the time of the last fetch is not taken as the new result.
+            gbNTPGeted = false;
             // Makes timerNow_Tick apply the fetched time without asking.
             gbAutoSetNTPTime = true;
             ConnectNTPServer();
