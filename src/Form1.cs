@@ -549,6 +549,8 @@ namespace SNTPTime
 
         private void 退出XToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // The tray icon is taken down while the window system still runs.
+            notifyIcon1.Visible = false;
             Application.Exit();
         }
 
