@@ -154,6 +154,7 @@ namespace SNTPTime.Tests
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
             File.Copy(typeof(Form1).Assembly.Location, Path.Combine(dir, "SNTPTime.exe"));
+            File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, Path.Combine(dir, "SNTPTime.exe.config"));
             File.WriteAllText(Path.Combine(dir, "update.exe"), "old");
             File.WriteAllText(Path.Combine(dir, "update.exe.new"), "#!/bin/sh\necho \"$@\" > started\n");
             Process.Start("chmod", "+x " + Path.Combine(dir, "update.exe.new")).WaitForExit();
