@@ -113,6 +113,7 @@ namespace SNTPTime
                     ConnectNTPServer();
                 }
             }
+            theRKey.Close();
             key.Close();
 
             //检查是否注册
@@ -150,6 +151,7 @@ namespace SNTPTime
                 theLicenseKey.SetValue("usetime", sUseTime);
             }
 
+            theLicenseKey.Close();
             licenseKey.Close();
 
             StartUpdate();
@@ -392,12 +394,12 @@ namespace SNTPTime
             if (started == true)
             {
                 try { Run.SetValue(exeName, path); Run.Close(); }
-                catch { return false; }
+                catch { Run.Close(); return false; }
             }
             else
             {
                 try { Run.DeleteValue(exeName); Run.Close(); }
-                catch { return false; }
+                catch { Run.Close(); return false; }
             }
             return true;
         }
@@ -437,11 +439,11 @@ namespace SNTPTime
             // Replaces sFileName with its ".new" copy. An existing file is deleted first, because
             // FileInfo.MoveTo throws when the target exists.
             string sNewFile = sFileName + @".new";
-            if (!File.Exists(sNewFile))
+            if (!File.Exists(Application.StartupPath + @"\" + sNewFile))
             {
                 return;
             }
-            bool bExit = System.IO.File.Exists(sFileName);
+            bool bExit = System.IO.File.Exists(Application.StartupPath + @"\" + sFileName);
             //获得文件的路径
             string sOldPath = Application.StartupPath;
             string sOldFile = sOldPath + @"\" + sFileName;
