@@ -36,6 +36,10 @@ namespace SNTPTime
 
         DateTime dtNTP;
         /// <summary>
+        /// Runs from the moment dtNTP was fetched or last moved on.
+        /// </summary>
+        private Stopwatch gNTPStopWatch = new Stopwatch();
+        /// <summary>
         /// Set by the worker thread once a server answers and polled by timerNow_Tick on the UI
         /// thread.
         /// </summary>
@@ -162,12 +166,13 @@ namespace SNTPTime
             DateTime dtHost = System.DateTime.Now;
             tbHostTime.Text = string.Format("{0:F}", dtHost);
 
-            // dtNTP is fetched once, then moved on one second per tick so the shown time keeps
-            // running. Example: 12:00:00.250 becomes 12:00:01.250. The milliseconds stay as
-            // fetched.
+            // dtNTP is fetched once, then moved on each tick by the time that really passed, so
+            // the shown time keeps running. Example: 12:00:00.250, fetched 0.4 s before the first
+            // tick, becomes 12:00:00.650.
             if (gbNTPGeted)
             {
-                dtNTP = dtNTP.AddSeconds(1);
+                dtNTP = dtNTP.Add(gNTPStopWatch.Elapsed);
+                gNTPStopWatch.Restart();
                 tbNTP.Text = string.Format("{0:F}", dtNTP);
 
                 // This runs once per fetch. ConnectNTPServer clears the flag again.
@@ -273,6 +278,7 @@ namespace SNTPTime
             {
                 c.Connect();
                 this.dtNTP = c.ReceiveTimestamp;
+                gNTPStopWatch.Restart();
                 gbNTPGeted = true;
 
             }
@@ -336,6 +342,10 @@ namespace SNTPTime
         {
             // Read before SetLocalTime so the messages show the time before correction.
             string m_HostTime = tbHostTime.Text;
+            // Moved on to this moment, as in timerNow_Tick.
+            dtNTP = dtNTP.Add(gNTPStopWatch.Elapsed);
+            gNTPStopWatch.Restart();
+            tbNTP.Text = string.Format("{0:F}", dtNTP);
 
             SystemTime st = new SystemTime();
             st.wYear = (ushort)dtNTP.Year;
@@ -346,7 +356,6 @@ namespace SNTPTime
             st.Whour = (ushort)dtNTP.Hour;
             st.wMinute = (ushort)dtNTP.Minute;
             st.wSecond = (ushort)dtNTP.Second;
-            // Only whole seconds were added to dtNTP, so this is the fetched millisecond.
             st.wMilliseconds = (ushort)dtNTP.Millisecond;
 
             SetLocalTime(st);

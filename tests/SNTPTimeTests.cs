@@ -241,14 +241,21 @@ namespace SNTPTime.Tests
         public void SetByHandOnlyWhileTrialUsesLeft()
         {
             Form1 f = Launch();
-            Fetch(f, "127.0.0.1", 4);
+            // The answer comes just before a tick of the shown time, and is applied a little later:
+            // the clock gets the time that really passed since, not a whole second more.
+            ((System.Windows.Forms.Timer)Get(f, "timerNow")).Stop();
+            FieldInfo fetched = typeof(Form1).GetField("gbNTPGeted", BindingFlags.NonPublic | BindingFlags.Static);
+            Find<ComboBox>(f, "cmbNTPServer").Text = "127.0.0.1";
+            Run(() => Find<Button>(f, "btnGetNTP").PerformClick(), () => (bool)fetched.GetValue(null), 4);
+            typeof(Form1).GetMethod("timerNow_Tick", Private).Invoke(f, new object[] { null, EventArgs.Empty });
+            DateTime before = DateTime.Now;
             List<string> boxes = Run(() => Find<Button>(f, "btnSetNTPTime").PerformClick(), () => true, 0);
 
             Assert.AreEqual(2, boxes.Count);
             StringAssert.Contains("您还可以使用9次", boxes[0]);
             string after = boxes[1].Substring(boxes[1].IndexOf("校准后：") + 4);
             Assert.AreEqual(DateTime.Parse(after), Clock().AddMilliseconds(-Clock().Millisecond));
-            Assert.That(Clock(), Is.EqualTo(DateTime.Now).Within(3).Seconds);
+            Assert.That(Clock(), Is.InRange(before.AddMilliseconds(-50), DateTime.Now.AddMilliseconds(50)));
             StringAssert.StartsWith("本机时间校时成功", Status(f));
 
             // The tenth launch: no uses left, and the clock is not set.
