@@ -27,6 +27,7 @@ namespace SNTPTime.Tests
         const string ProductName = "SNTPTime";
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         static readonly DateTime NotSet = new DateTime(2000, 1, 1);
+        static readonly FieldInfo Fetched = typeof(Form1).GetField("gbNTPGeted", BindingFlags.NonPublic | BindingFlags.Static);
 
         [SetUp]
         public void FreshStart()
@@ -37,7 +38,7 @@ namespace SNTPTime.Tests
                 run.DeleteValue(ProductName, false);
             }
             // One Form1 a process in the program; here the static flag of an earlier test is cleared.
-            typeof(Form1).GetField("gbNTPGeted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            Fetched.SetValue(null, false);
             Form1.SetLocalTime(new Form1.SystemTime { wYear = 2000, wMonth = 1, wDay = 1 });
         }
 
@@ -244,9 +245,8 @@ namespace SNTPTime.Tests
             // The answer comes just before a tick of the shown time, and is applied a little later:
             // the clock gets the time that really passed since, not a whole second more.
             ((System.Windows.Forms.Timer)Get(f, "timerNow")).Stop();
-            FieldInfo fetched = typeof(Form1).GetField("gbNTPGeted", BindingFlags.NonPublic | BindingFlags.Static);
             Find<ComboBox>(f, "cmbNTPServer").Text = "127.0.0.1";
-            Run(() => Find<Button>(f, "btnGetNTP").PerformClick(), () => (bool)fetched.GetValue(null), 4);
+            Run(() => Find<Button>(f, "btnGetNTP").PerformClick(), () => (bool)Fetched.GetValue(null), 4);
             typeof(Form1).GetMethod("timerNow_Tick", Private).Invoke(f, new object[] { null, EventArgs.Empty });
             DateTime before = DateTime.Now;
             List<string> boxes = Run(() => Find<Button>(f, "btnSetNTPTime").PerformClick(), () => true, 0);
