@@ -24,7 +24,7 @@ namespace SNTPTime
             public ushort wMonth;
             public ushort wDayOfWeek;
             public ushort wDay;
-            public ushort Whour;
+            public ushort wHour;
             public ushort wMinute;
             public ushort wSecond;
             public ushort wMilliseconds;
@@ -353,7 +353,7 @@ namespace SNTPTime
             st.wDay = (ushort)dtNTP.Day;
             st.wDayOfWeek = (ushort)dtNTP.DayOfWeek;
 
-            st.Whour = (ushort)dtNTP.Hour;
+            st.wHour = (ushort)dtNTP.Hour;
             st.wMinute = (ushort)dtNTP.Minute;
             st.wSecond = (ushort)dtNTP.Second;
             st.wMilliseconds = (ushort)dtNTP.Millisecond;

@@ -77,7 +77,7 @@ namespace SNTPTime.Tests
         {
             Form1.SystemTime st = new Form1.SystemTime();
             Form1.GetLocalTime(st);
-            return new DateTime(st.wYear, st.wMonth, st.wDay, st.Whour, st.wMinute, st.wSecond, st.wMilliseconds);
+            return new DateTime(st.wYear, st.wMonth, st.wDay, st.wHour, st.wMinute, st.wSecond, st.wMilliseconds);
         }
 
         /// <summary>
