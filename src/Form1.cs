@@ -341,7 +341,7 @@ namespace SNTPTime
         private void SetNTPTimeToLocal()
         {
             // Read before SetLocalTime so the messages show the time before correction.
-            string m_HostTime = tbHostTime.Text;
+            string sHostTime = tbHostTime.Text;
             // Moved on to this moment, as in timerNow_Tick.
             dtNTP = dtNTP.Add(gNTPStopWatch.Elapsed);
             gNTPStopWatch.Restart();
@@ -362,12 +362,12 @@ namespace SNTPTime
 
             if (gbManualSetNTPTime)
             {
-                MessageBox.Show(string.Format("本机时间校时成功！\n校准前：{0}\n校准后：{1}", m_HostTime, tbNTP.Text), "成功信息!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(string.Format("本机时间校时成功！\n校准前：{0}\n校准后：{1}", sHostTime, tbNTP.Text), "成功信息!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 gbManualSetNTPTime = false;
             }
             // Written for both automatic and manual runs. The dialog is shown only for manual
             // runs.
-            string sGetTime = string.Format("本机时间校时成功！校准前：{0} 校准后：{1}", m_HostTime, tbNTP.Text);
+            string sGetTime = string.Format("本机时间校时成功！校准前：{0} 校准后：{1}", sHostTime, tbNTP.Text);
             toolStripStatusLabel1.Text = sGetTime;
         }
 
@@ -452,12 +452,12 @@ namespace SNTPTime
             {
                 return;
             }
-            bool bExit = System.IO.File.Exists(Application.StartupPath + @"\" + sFileName);
+            bool bExist = System.IO.File.Exists(Application.StartupPath + @"\" + sFileName);
             //获得文件的路径
             string sOldPath = Application.StartupPath;
             string sOldFile = sOldPath + @"\" + sFileName;
             string sNewFileP = sOldPath + @"\" + sNewFile;
-            if (!bExit)
+            if (!bExist)
             {
                 FileInfo fi = new FileInfo(sNewFileP);
                 fi.MoveTo(sOldFile);
