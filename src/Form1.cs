@@ -367,22 +367,14 @@ namespace SNTPTime
             }
             // Written for both automatic and manual runs. The dialog is shown only for manual
             // runs.
-            string sGetTime = string.Format("本机时间校时成功！校准前：{0} 校准后：{1}", sHostTime, tbNTP.Text);
-            toolStripStatusLabel1.Text = sGetTime;
+            toolStripStatusLabel1.Text = string.Format("本机时间校时成功！校准前：{0} 校准后：{1}", sHostTime, tbNTP.Text);
         }
 
         private void checkBoxAutoRun_CheckedChanged(object sender, EventArgs e)
         {
-            bool b = true;
-            if (this.checkBoxAutoRun.Checked == true)
-            { b = true; }
-            else
-            {
-                b = false;
-            }
             try
             {
-                runWhenStart(b, Application.ProductName, Application.ExecutablePath);
+                runWhenStart(this.checkBoxAutoRun.Checked, Application.ProductName, Application.ExecutablePath);
             }
             catch
             {
@@ -434,7 +426,7 @@ namespace SNTPTime
             myInfo.WorkingDirectory = sOldPath;
             try
             {
-                Process process = Process.Start(myInfo);
+                Process.Start(myInfo);
             }
             catch (System.ComponentModel.Win32Exception)
             {
